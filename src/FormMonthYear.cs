@@ -72,14 +72,13 @@ namespace Library
         {
             this.SuspendLayout();
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-            this.ClientSize = new System.Drawing.Size(80, 164);
             this.ControlBox = false;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.ClientSize = new System.Drawing.Size(80, 164);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormMonthYear";
             this.Opacity = 0D;
-            this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.FormMonthYear_Paint);
