@@ -125,17 +125,20 @@ namespace LibTipPopup
             string[] parts = this.tip.Split('~');
             for (int i=0; i<parts.Length; i++)
             {
-                string[] c = parts[i].Split(',');
-                if (i%2 == 0 && parts[i].Length > 0)
+                if (i%2 == 0)
                 {
+                    if (parts[i].Length == 0)
+                        continue;
                     Size s = Size.Ceiling(g.MeasureString(parts[i],font));
                     if (draw)
                         g.DrawString(parts[i],font,b,pad+x,pad+y);
                     right = Math.Max(right,x+s.Width);
                     bottom = Math.Max(bottom,y+s.Height);
                     x += s.Width;
+                    continue;
                 }
-                else if (c[0] == "Font")
+                string[] c = parts[i].Split(',');
+                if (c[0] == "Font")
                 {
                     if (font != this.Font)
                         font.Dispose();
