@@ -209,8 +209,11 @@ namespace Library
             for (;;)
             {
                 // Keeps pumping messages until a click or key handler sets DialogResult to
-                // something other than None.
+                // something other than None, or capture is lost (e.g. the user switches to another
+                // application), which cancels as a click outside does.
                 PopupWait.DoPump(this);
+                if (DialogResult == DialogResult.None && !this.Capture)
+                    DialogResult = DialogResult.Cancel;
                 if (DialogResult != DialogResult.None)
                     break;
             }
