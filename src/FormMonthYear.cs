@@ -212,7 +212,7 @@ namespace Library
                 // something other than None, or capture is lost (e.g. the user switches to another
                 // application), which cancels as a click outside does.
                 PopupWait.DoPump(this);
-                if (DialogResult == DialogResult.None && !this.Capture)
+                if (DialogResult == DialogResult.None && !IsValid())
                     DialogResult = DialogResult.Cancel;
                 if (DialogResult != DialogResult.None)
                     break;
