@@ -99,8 +99,8 @@ namespace Library
             this.Font = new Font("Microsoft Sans Serif", FontPoint, FontStyle.Bold, GraphicsUnit.Point);
             // Scales the designer size of 80x164, made for 8.25 pt, to the requested font size. At
             // 12 pt this gives 116x238.
-            wx = (int)(this.Size.Width*FontPoint/(float)8.25);
-            wy = (int)(this.Size.Height*FontPoint/(float)8.25);
+            wx = (int)(this.Size.Width*FontPoint/8.25f);
+            wy = (int)(this.Size.Height*FontPoint/8.25f);
             this.Size = new Size(wx,wy);
             t_popup = new TipPopup();
             t_offset = 24;
